@@ -1,0 +1,23 @@
+using System;
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+
+using SelveLia.Components;
+
+namespace SelveLia.Data
+{
+    public class DataSourceConvertor : CollectionEditor
+    {
+        public DataSourceConvertor(Type _type) : base(_type) { }
+
+        /// <summary>
+        /// 创建集合操作
+        /// </summary>
+        protected override Type CreateCollectionItemType()
+        {
+
+            // Items added in the collection editor are always created as DataSource instances.
+            return typeof(DataSource);
+        }
+    }
+}
