@@ -39,7 +39,7 @@ namespace SelveLia.Components
             {
                 bool oldValue = Filter.Visible;
                 Filter.Visible = value;
-                if (oldValue != value)
+                if (oldValue != Filter.Visible)
                 {
                     if (this.FilterVisibleChanged != null)
                     {
@@ -245,7 +245,7 @@ namespace SelveLia.Components
             // The filter row is a strip added under the header, one row template high plus 2
             // pixels, and resizing is switched on so the taller header is kept. The old size mode
             // is saved so it can be restored when the strip is hidden.
-            if(e.value)
+            if(e.NewValue)
             {
                 this.oldHeadersHeightSizeMode = this.ColumnHeadersHeightSizeMode;
                 this.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;

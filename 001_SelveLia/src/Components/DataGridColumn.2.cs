@@ -14,7 +14,7 @@ namespace SelveLia.Components
     /// <summary>
     /// Grid column that is also a component, so the designer can site and dispose it.
     /// </summary>
-    public class DataGridColumn : DataGridViewColumn, IComponent
+    public partial class DataGridColumn : DataGridViewColumn, IComponent
     {
         public DataGridColumn()
             : base()

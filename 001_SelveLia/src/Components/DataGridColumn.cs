@@ -7,10 +7,8 @@ namespace SelveLia.Components
     /// <summary>
     /// 自定义列类型
     /// </summary>
-    public class DataGridColumn : DataGridViewColumn
+    public partial class DataGridColumn : DataGridViewColumn
     {
-        public DataGridColumn() { }
-
         /// <summary>
         /// Browsable(true) shows this string in the designer's property grid.
         /// </summary>

@@ -40,9 +40,8 @@ namespace SelveLia.Components
                 _visible = value;
                 if (VisibleChanged != null)
                 {
-                    // By this point _visible already equals value, so both arguments carry the new
-                    // state.
-                    DataGridFilterVisibleChangedArgs args = new DataGridFilterVisibleChangedArgs(this, _visible, value);
+                    // _visible already equals value here; the old state is its opposite.
+                    DataGridFilterVisibleChangedArgs args = new DataGridFilterVisibleChangedArgs(this, !value, value);
                     VisibleChanged(this, args);
                 }
             }

@@ -3,7 +3,7 @@ namespace SelveLia.Components
     /// <summary>
     /// 过虑器可见性更改后触发的事件类
     /// </summary>
-    public class DataGridFilterVisibleChangedArgs
+    public partial class DataGridFilterVisibleChangedArgs
     {
         /// <summary>
         /// 当前发生过割器
@@ -31,6 +31,9 @@ namespace SelveLia.Components
             this.filter=_filter;
             this.oldValue=_oldValue;
             this.value=_value;
+            OldValue = _oldValue;
+            NewValue = _value;
+            Filter = _filter;
         }
     }
 }

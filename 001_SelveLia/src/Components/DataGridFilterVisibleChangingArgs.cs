@@ -3,18 +3,8 @@ namespace SelveLia.Components
     /// <summary>
     /// 过虑器可见性改变之前引发的事件
     /// </summary>
-    public class DataGridFilterVisibleChangingArgs
+    public partial class DataGridFilterVisibleChangingArgs
     {
-        /// <summary>
-        /// 是否放弃此操作，用于阻止过割器被移除
-        /// </summary>
-        public bool Cancel { get; set; }
-
-        /// <summary>
-        /// 当前发生更改的过虑器
-        /// </summary>
-        public DataGridFilter filter { get; set; }
-
         /// <summary>
         /// 旧的状态值
         /// </summary>
@@ -36,6 +26,8 @@ namespace SelveLia.Components
             this.filter=_filter;
             this.oldValue=_oldValue;
             this.value=_value;
+            OldValue = _oldValue;
+            NewValue = _value;
         }
     }
 }

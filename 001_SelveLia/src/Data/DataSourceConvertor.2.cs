@@ -9,7 +9,7 @@ namespace SelveLia.Data
     /// <summary>
     /// Collection editor for DataSourceCollection that shows its DataSources in the designer.
     /// </summary>
-    public class DataSourceConvertor : CollectionEditor
+    public partial class DataSourceConvertor : CollectionEditor
     {
         public DataSourceCollection dataSource;
 

@@ -6,10 +6,8 @@ using SelveLia.Components;
 
 namespace SelveLia.Data
 {
-    public class DataSourceConvertor : CollectionEditor
+    public partial class DataSourceConvertor : CollectionEditor
     {
-        public DataSourceConvertor(Type _type) : base(_type) { }
-
         /// <summary>
         /// 创建集合操作
         /// </summary>

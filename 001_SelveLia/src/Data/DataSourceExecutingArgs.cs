@@ -5,7 +5,7 @@ namespace SelveLia.Data
     /// <summary>
     /// 数据录入之前触发的方法
     /// </summary>
-    public class DataSourceExecutingArgs:EventArgs
+    public partial class DataSourceExecutingArgs
     {
         private string statement;
         /// <summary>
@@ -13,11 +13,6 @@ namespace SelveLia.Data
         /// but not replace it.
         /// </summary>
         public string Statement { get { return statement; } }
-
-        /// <summary>
-        /// 是否取消操作
-        /// </summary>
-        public bool Cancel { get; set; }
 
         /// <summary>
         /// With this constructor the statement stays null.
