@@ -77,6 +77,11 @@ namespace SelveLia.Components
              
         }
 
+        protected override DataGridViewColumnCollection CreateColumnsInstance()
+        {
+            return new DataGridColumnCollection(this);
+        }
+
 
      
 
@@ -622,6 +627,9 @@ namespace SelveLia.Components
                     // else in the strip opens the edit box.
                     if (e.X - shift>= fRec.Width - 15 && e.Y >= fRec.Top - 5 - this.RowTemplate.Height/2 && e.Y <= fRec.Top + (this.RowTemplate.Height + 5) / 2)
                     {
+                        // The hidden box no longer stands for a column, so a later invalidation
+                        // cannot write its old text over the value that the menu sets.
+                        this.filterBox.Tag = null;
                         this.filterMenu.Tag = (int)e.ColumnIndex;
                         this.filterMenu.Show(this, fRec.X + e.X - shift, e.Y);
                         return;
@@ -1174,10 +1182,10 @@ namespace SelveLia.Components
                     if (fParam.Contains("*") || fParam.Contains("%"))
                         fLike += string.Format(" and ({0} not like '{1}')", fieldName, escapeValue(fParam.Trim().Substring(1).Replace("*", "%")));
 
-                    // The "!''" and "!\"\"" forms join with "or" while other exclusions join with
-                    // "and", so that term loosens the combined condition instead of narrowing it.
+                    // The "!''" and "!\"\"" forms exclude empty values; like every exclusion they
+                    // join with "and".
                     if (fParam.Trim() == "!''" || fParam.Trim() == "!\"\"")
-                        fDeny += string.Format(" or ({0} <> '{1}')", fieldName, "");
+                        fDeny += string.Format(" and ({0} <> '{1}')", fieldName, "");
                     else
                         fDeny += string.Format(" and ({0} <> '{1}')", fieldName, escapeValue(fParam.Trim().Substring(1)));
 

@@ -17,7 +17,7 @@ namespace SelveLia.Components
     public partial class DataGridColumn : DataGridViewColumn, IComponent
     {
         public DataGridColumn()
-            : base()
+            : base(new DataGridViewTextBoxCell())
         {
         }
 
