@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Gives the SalaryMessenger tests a registry folder of their own (Mono keeps the registry in
+    /// files under MONO_REGISTRY_PATH) and a working folder for the files that the program keeps
+    /// beside it.
+    /// </summary>
+    static class ProgramFolder
+    {
+        public static readonly string Work;
+
+        static ProgramFolder()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "salarymessenger-tests");
+            Directory.CreateDirectory(Path.Combine(root, "registry", "LocalMachine", "software", "microsoft"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Work = Path.Combine(root, "work");
+            Directory.CreateDirectory(Work);
+        }
+
+        /// <summary>Makes the working folder current.</summary>
+        public static void Enter()
+        {
+            Environment.CurrentDirectory = Work;
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+    }
+}
