@@ -248,10 +248,10 @@ namespace SalaryMessenger
             bool result = true;
 
 
-            string datasource = "Data\\Salary.xls";
+            string datasource = Path.Combine("Data", "Salary.xls");
             if (!File.Exists(datasource))
             {
-                datasource = "Data\\Salary.xlsx";
+                datasource = Path.Combine("Data", "Salary.xlsx");
             }
 
             if (!File.Exists(datasource))
@@ -371,10 +371,10 @@ namespace SalaryMessenger
         private OleDbConnection getConnection()
         {
             OleDbConnection cn = new OleDbConnection();
-            string Path = "Data\\Salary.xls";
+            string Path = System.IO.Path.Combine("Data", "Salary.xls");
             if (!File.Exists(Path))
             {
-                Path = "Data\\Salary.xlsx";
+                Path = System.IO.Path.Combine("Data", "Salary.xlsx");
             }
             if (!File.Exists(Path))
             {
@@ -382,7 +382,7 @@ namespace SalaryMessenger
             }
             if (Path.Trim().ToLower().EndsWith(".xls"))
             {
-                cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path + ";Extended Properties='Excel 8.0;HDR=False;IMEX=1'";
+                cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path + ";Extended Properties='Excel 8.0;HDR=YES;IMEX=1'";
             }
             else if (Path.Trim().ToLower().EndsWith(".xlsx"))
             {

@@ -1,0 +1,117 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using SalaryMessenger;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Messenger.Run() as the main window starts it: employees saved in EmployeeTable.dat, SMTP
+    /// settings in email.data, the salary workbook in Data/Salary.xlsx (tests/data: E1 Anna 5000,
+    /// E2 Bruno 6200).
+    /// </summary>
+    public class SendingTests : IDisposable
+    {
+        private readonly SmtpListener smtp = new SmtpListener();
+
+        public SendingTests()
+        {
+            ProgramFolder.Enter();
+            EmailSetting setting = new EmailSetting();
+            setting.Host = "127.0.0.1";
+            setting.Port = smtp.Port;
+            setting.From = "payroll@example.com";
+            setting.Save();
+            Directory.CreateDirectory("Data");
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(SendingTests).Assembly.Location), "data", "Salary.xlsx"),
+                Path.Combine("Data", "Salary.xlsx"), true);
+        }
+
+        public void Dispose()
+        {
+            smtp.Dispose();
+            File.Delete(Application.StartupPath + @"\EmployeeTable.dat");
+        }
+
+        static void SaveEmployees(params string[] rows)
+        {
+            EmployeeTable employees = new EmployeeTable();
+            employees.Employees = new DataSet("Employees");
+            DataTable table = employees.Employees.Tables.Add("Employee");
+            table.Columns.Add("EmployeeId");
+            table.Columns.Add("EmployeeName");
+            table.Columns.Add("Email");
+            foreach (string row in rows)
+            {
+                table.Rows.Add(row.Split(','));
+            }
+            employees.Save();
+        }
+
+        static string[] Messages(DataTable log, string filter)
+        {
+            return log.Select(filter).Select(r => (string)r["message"]).ToArray();
+        }
+
+        static DataTable Send()
+        {
+            Messenger messenger = new Messenger();
+            messenger.subject = "Salary slip";
+            messenger.Body = "Dear [@EMPLOYEENAME],\r\n[@SALARY]";
+            ManualResetEvent done = new ManualResetEvent(false);
+            messenger.UpdateSendStatus += (sender, log, sendStatus, total, current, message) =>
+            {
+                if (sendStatus == SendStatus.Completed && message == LanguageUtil.getString("Sent"))
+                {
+                    done.Set();
+                }
+            };
+            messenger.Run();
+            Assert.True(done.WaitOne(30000));
+            return messenger.log.Logs.Tables[0];
+        }
+
+        [Fact]
+        public void EachEmployeeGetsOneMailWithTheirSalary()
+        {
+            SaveEmployees("E1,Anna,anna@example.com", "E2,Bruno,bruno@example.com");
+            DataTable log = Send();
+
+            Assert.Equal(new[] { "anna@example.com", "bruno@example.com" }, smtp.Mails.Select(m => m.Key));
+            Assert.Contains("Dear Anna,<br/>", smtp.Mails[0].Value);
+            Assert.Contains("<td>5000</td>", smtp.Mails[0].Value);
+            Assert.Contains("Dear Bruno,<br/>", smtp.Mails[1].Value);
+            Assert.Contains("<td>6200</td>", smtp.Mails[1].Value);
+            Assert.Equal(new[] { "E1", "E2" }.Select(id => string.Format(LanguageUtil.getString("SendSuccessTo"), id)),
+                Messages(log, "Status='Info' AND item='" + LanguageUtil.getString("SendEmail") + "'"));
+        }
+
+        [Theory]
+        [InlineData("E1,Anna,anna@example.com", "EmpolyeeNoExist")]
+        [InlineData("E1,Anna,anna@example.com;E2,Bruno,bruno@", "InvalidEmailOfEmployee")]
+        public void AnEmployeeThatCannotBeMailedStopsTheSend(string employees, string error)
+        {
+            SaveEmployees(employees.Split(';'));
+            DataTable log = Send();
+
+            Assert.Empty(smtp.Mails);
+            Assert.Equal(new[] { string.Format(LanguageUtil.getString(error), "E2") }, Messages(log, "Status='Error'"));
+        }
+
+        [Fact]
+        public void NoWorkbookLogsSalaryNoExist()
+        {
+            File.Delete(Path.Combine("Data", "Salary.xlsx"));
+            SaveEmployees("E1,Anna,anna@example.com");
+            DataTable log = Send();
+
+            Assert.Empty(smtp.Mails);
+            Assert.Equal(new[] { string.Format(LanguageUtil.getString("SalaryNoExist"), Application.StartupPath) },
+                Messages(log, "Status='Error'"));
+        }
+    }
+}
