@@ -27,7 +27,12 @@ namespace SelveLia.Data
                 if (svc != null)
                 {
                     ListBox listBox = new ListBox();
-                    List<DataSource> list=null;
+                    List<DataSource> list = new List<DataSource>();
+                    foreach (IComponent component in context.Container.Components)
+                    {
+                        if (component is DataSourceCollection)
+                            list.AddRange(((DataSourceCollection)component).DataSources);
+                    }
                     foreach (DataSource dataSource in list) {
                         listBox.Items.Add(dataSource.DataSourceName);
                         MessageBox.Show(dataSource.DataSourceName);
@@ -38,7 +43,7 @@ namespace SelveLia.Data
                     // If nothing was picked, the current property value is kept.
                     if (listBox.SelectedItem != null)
                     {
-                        return listBox.SelectedValue;
+                        return listBox.SelectedItem;
                     }
                     else { return value; }
                 }
