@@ -1,7 +1,9 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using SalaryMessenger;
 
 namespace Tests
 {
@@ -27,6 +29,22 @@ namespace Tests
         public static void Enter()
         {
             Environment.CurrentDirectory = Work;
+        }
+
+        /// <summary>Saves the employee list as the main window does, one "id,name,email" a row.</summary>
+        public static bool SaveEmployees(params string[] rows)
+        {
+            EmployeeTable employees = new EmployeeTable();
+            employees.Employees = new DataSet("Employees");
+            DataTable table = employees.Employees.Tables.Add("Employee");
+            table.Columns.Add("EmployeeId");
+            table.Columns.Add("EmployeeName");
+            table.Columns.Add("Email");
+            foreach (string row in rows)
+            {
+                table.Rows.Add(row.Split(','));
+            }
+            return employees.Save();
         }
 
         public static T Field<T>(object owner, string name)

@@ -129,17 +129,9 @@ namespace Tests
         [Fact]
         public void EmployeeTableSaveThenReadGivesTheRowsBack()
         {
-            EmployeeTable employees = new EmployeeTable();
-            employees.Employees = new DataSet("Employees");
-            DataTable table = employees.Employees.Tables.Add("Employee");
-            table.Columns.Add("EmployeeId");
-            table.Columns.Add("EmployeeName");
-            table.Columns.Add("Email");
-            table.Rows.Add("E1", "Anna", "anna@example.com");
-            table.Rows.Add("E2", "Bruno", "bruno@example.com");
             try
             {
-                Assert.True(employees.Save());
+                Assert.True(ProgramFolder.SaveEmployees("E1,Anna,anna@example.com", "E2,Bruno,bruno@example.com"));
                 DataTable read = new EmployeeTable().Read().Employees.Tables[0];
                 Assert.Equal(2, read.Rows.Count);
                 Assert.Equal(new object[] { "E2", "Bruno", "bruno@example.com" }, read.Rows[1].ItemArray);

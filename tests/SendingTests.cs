@@ -37,21 +37,6 @@ namespace Tests
             File.Delete(Application.StartupPath + @"\EmployeeTable.dat");
         }
 
-        static void SaveEmployees(params string[] rows)
-        {
-            EmployeeTable employees = new EmployeeTable();
-            employees.Employees = new DataSet("Employees");
-            DataTable table = employees.Employees.Tables.Add("Employee");
-            table.Columns.Add("EmployeeId");
-            table.Columns.Add("EmployeeName");
-            table.Columns.Add("Email");
-            foreach (string row in rows)
-            {
-                table.Rows.Add(row.Split(','));
-            }
-            employees.Save();
-        }
-
         static string[] Messages(DataTable log, string filter)
         {
             return log.Select(filter).Select(r => (string)r["message"]).ToArray();
@@ -78,7 +63,7 @@ namespace Tests
         [Fact]
         public void EachEmployeeGetsOneMailWithTheirSalary()
         {
-            SaveEmployees("E1,Anna,anna@example.com", "E2,Bruno,bruno@example.com");
+            ProgramFolder.SaveEmployees("E1,Anna,anna@example.com", "E2,Bruno,bruno@example.com");
             DataTable log = Send();
 
             Assert.Equal(new[] { "anna@example.com", "bruno@example.com" }, smtp.Mails.Select(m => m.Key));
@@ -95,7 +80,7 @@ namespace Tests
         [InlineData("E1,Anna,anna@example.com;E2,Bruno,bruno@", "InvalidEmailOfEmployee")]
         public void AnEmployeeThatCannotBeMailedStopsTheSend(string employees, string error)
         {
-            SaveEmployees(employees.Split(';'));
+            ProgramFolder.SaveEmployees(employees.Split(';'));
             DataTable log = Send();
 
             Assert.Empty(smtp.Mails);
@@ -106,7 +91,7 @@ namespace Tests
         public void NoWorkbookLogsSalaryNoExist()
         {
             File.Delete(Path.Combine("Data", "Salary.xlsx"));
-            SaveEmployees("E1,Anna,anna@example.com");
+            ProgramFolder.SaveEmployees("E1,Anna,anna@example.com");
             DataTable log = Send();
 
             Assert.Empty(smtp.Mails);
