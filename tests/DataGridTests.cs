@@ -135,6 +135,7 @@ namespace Tests
                     form.Controls.Add(new STextBox { BorderStyle = BorderStyle.FixedSingle, Top = 160 });
                     form.Controls.Add(new SListBox { BorderStyle = BorderStyle.FixedSingle, Top = 190 });
                     grid.ShowFilter = true;
+                    grid.ShowRowIndex = true;
                     form.Show();
                     form.Refresh();
                     Application.DoEvents();

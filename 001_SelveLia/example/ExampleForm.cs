@@ -29,6 +29,7 @@ namespace SelveLia.Example
             this.grid.ContextMenuStrip = this.gridMenu;
             this.grid.Location = new System.Drawing.Point(12, 12);
             this.grid.Name = "grid";
+            this.grid.ShowRowIndex = true;
             this.grid.Size = new System.Drawing.Size(460, 220);
             this.grid.Columns.Add("Id", "Id");
             this.grid.Columns.Add("Name", "Name");

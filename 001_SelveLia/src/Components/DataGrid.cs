@@ -575,15 +575,17 @@ namespace SelveLia.Components
         {
             if (this.ShowRowIndex)
             {
+                // Mono leaves InheritedRowStyle.Font null; the grid's own font stands in.
+                Font font = e.InheritedRowStyle.Font ?? this.Font;
                 if (this.Rows[e.RowIndex].Selected)
                 {
-                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font,
+                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), font,
                         new SolidBrush(this.RowHeadersDefaultCellStyle.SelectionForeColor),
                         (float)(e.RowBounds.Location.X + 15), (float)(e.RowBounds.Location.Y + 5));
                 }
                 else
                 {
-                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), e.InheritedRowStyle.Font,
+                    e.Graphics.DrawString((e.RowIndex + 1).ToString(), font,
                         new SolidBrush(this.RowHeadersDefaultCellStyle.ForeColor),
                         (float)(e.RowBounds.Location.X + 15), (float)(e.RowBounds.Location.Y + 5));
                 }
