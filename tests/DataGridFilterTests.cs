@@ -25,7 +25,31 @@ namespace Tests
                 grid.ShowFilter = false;
                 Assert.Equal(new[] { "changing True>False" }, seen);
                 Assert.True(grid.ShowFilter);
+
+                // A header that the user made lower than the filter strip keeps its height.
+                cancel = false;
+                grid.ColumnHeadersHeight = grid.RowTemplate.Height + 1;
+                grid.ShowFilter = false;
+                Assert.Equal(grid.RowTemplate.Height + 1, grid.ColumnHeadersHeight);
             }
+        }
+
+        [Fact]
+        public void FilterColumnsAreFoundSetAndEnumeratedByPosition()
+        {
+            FilterColumnsCollection columns = new FilterColumnsCollection();
+            FilterColumn name = new FilterColumn("Name");
+            columns.Add(new FilterColumn("Id"));
+            columns.Add(name);
+            Assert.Equal(1, columns.IndexOf(name));
+
+            columns["Name"] = new FilterColumn("City");
+            List<string> names = new List<string>();
+            foreach (FilterColumn column in columns)
+            {
+                names.Add(column.ColumnName);
+            }
+            Assert.Equal(new[] { "Id", "City" }, names);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.Design;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -117,6 +118,54 @@ namespace Tests
                 int index = grid.Columns.Add("Name", "Name header");
                 Assert.IsType<DataGridColumn>(grid.Columns[index]);
                 Assert.Equal("Name header", grid.Columns[index].HeaderText);
+            }
+        }
+
+        [Fact]
+        public void ClearAllFiltersOnADataSetBindingSource()
+        {
+            DataSet data = new DataSet();
+            data.Tables.Add(People());
+            using (SelveLia.Components.DataGrid grid = new SelveLia.Components.DataGrid())
+            {
+                grid.BindingContext = new BindingContext();
+                grid.DataSource = new BindingSource(data, data.Tables[0].TableName);
+                ClickFilterMenu(grid, 0, "Clear all filters");
+                Assert.True(string.IsNullOrEmpty(grid.FilterString));
+            }
+        }
+
+        [Fact]
+        public void ViewDetailsWithoutACurrentCellDoesNothing()
+        {
+            using (Form form = new Form())
+            using (SelveLia.Components.ContextMenu menu = new SelveLia.Components.ContextMenu())
+            {
+                SelveLia.Components.DataGrid grid = new SelveLia.Components.DataGrid();
+                form.Controls.Add(grid);
+                form.Show();
+                // What a right-click on the grid does (Mono's Show leaves SourceControl unset).
+                typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(menu, new object[] { grid });
+                menu.Show(grid, 5, 5);
+                Assert.Null(grid.CurrentCell);
+                menu.Items[0].PerformClick();
+                Assert.Single(Application.OpenForms);
+            }
+        }
+
+        [Fact]
+        public void InitComponentInDesignModeOpensTheSourceDialog()
+        {
+            using (DesignSurface surface = new DesignSurface())
+            {
+                surface.BeginLoad(typeof(Form));
+                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+                EditorService site = new EditorService { Container = host.Container, Services = surface };
+                DataGridColumn column = new DataGridColumn();
+                column.initComponent(site);
+                Assert.IsType<DataGridColumnDesignForm>(site.Dialog);
+                Assert.Equal("", column.DateFields);
             }
         }
 

@@ -1,5 +1,9 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using SelveLia.Data;
 using Xunit;
 
@@ -75,6 +79,43 @@ namespace Tests
             collection.JoinKeys.Add(Key("note", "EmployeeId", "emp", "Id"));
             Assert.Equal("SELECT [note].* FROM [Note] AS [note] WHERE [note].[EmployeeId] = @Id", collection.paseDelayStatement());
             Assert.DoesNotContain("note", collection.paseStatement());
+        }
+
+        [Fact]
+        public void TheListInterfacesWorkOnTheDataSources()
+        {
+            DataSourceCollection collection = Employees();
+            DataSource note = new DataSource("note", "Note");
+            IList list = collection;
+            Assert.Equal(3, list.Add(note));
+            Assert.Same(note, list[3]);
+            Assert.Equal(4, collection.Count);
+
+            object[] copy = new object[4];
+            list.CopyTo(copy, 0);
+            Assert.Same(note, copy[3]);
+            list.Clear();
+            Assert.Empty(collection.DataSources);
+        }
+
+        /// <summary>Opens the collection editor's list of items.</summary>
+        class CollectionEditor : DataSourceConvertor
+        {
+            public CollectionEditor() : base(typeof(DataSourceCollection)) { }
+            public IList Items(object instance) { return GetObjectsFromInstance(instance); }
+        }
+
+        [Fact]
+        public void EditorsListTheDataSources()
+        {
+            DataSourceCollection collection = Employees();
+            Assert.Equal(collection.DataSources, new CollectionEditor().Items(collection).Cast<DataSource>());
+
+            EditorService editor = new EditorService { Container = new Container(), Instance = collection.JoinKeys[0] };
+            editor.Container.Add(collection);
+            int messages = ProgramFolder.MessageBoxes(null, () =>
+                Assert.Equal("pay", new SourceConvertor().EditValue(editor, editor, "emp")));
+            Assert.Equal(0, messages);
         }
 
         [Fact]

@@ -47,6 +47,34 @@ namespace Tests
             return employees.Save();
         }
 
+        /// <summary>
+        /// Runs the action and closes each message box that it opens, as a user would; returns how
+        /// many there were. Forms other than the owner count as message boxes.
+        /// </summary>
+        public static int MessageBoxes(Form owner, Action action)
+        {
+            int messages = 0;
+            using (Timer closer = new Timer())
+            {
+                closer.Interval = 200;
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open != owner)
+                        {
+                            messages++;
+                            open.Close();
+                            return;
+                        }
+                    }
+                };
+                closer.Start();
+                action();
+            }
+            return messages;
+        }
+
         public static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);

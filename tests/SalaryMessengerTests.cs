@@ -82,29 +82,12 @@ namespace Tests
         public void EmailSettingRefusesAPortThatIsNotANumber()
         {
             File.Delete("email.data");
-            int messages = 0;
             using (frmEmailSetting form = new frmEmailSetting())
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
             {
-                // The refusal is a message box; the timer closes it as a user would.
-                closer.Interval = 200;
-                closer.Tick += (s, e) =>
-                {
-                    foreach (Form open in Application.OpenForms)
-                    {
-                        if (open != form)
-                        {
-                            messages++;
-                            open.Close();
-                            return;
-                        }
-                    }
-                };
                 form.Show();
                 FillEmailSetting(form, "25a");
-                closer.Start();
-                ProgramFolder.Field<Button>(form, "btnOK").PerformClick();
-                Assert.Equal(1, messages);
+                // The refusal is a message box, closed as a user would.
+                Assert.Equal(1, ProgramFolder.MessageBoxes(form, () => ProgramFolder.Field<Button>(form, "btnOK").PerformClick()));
                 Assert.True(form.Visible);
             }
             Assert.False(File.Exists("email.data"));

@@ -24,9 +24,9 @@ namespace SelveLia.Components
         {
             if (this.SourceControl == null)
                 return;
-            // Only sources of type DataGrid are handled; any other control makes the item do
-            // nothing.
-            if (this.SourceControl is DataGrid)
+            // Only sources of type DataGrid with a current cell are handled; any other control,
+            // or an empty grid, makes the item do nothing.
+            if (this.SourceControl is DataGrid && ((DataGrid)this.SourceControl).CurrentCell != null)
             {
                 object value;
                 DataGrid grid = this.SourceControl as DataGrid;

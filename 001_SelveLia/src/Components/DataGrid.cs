@@ -260,12 +260,14 @@ namespace SelveLia.Components
             else
             {
                 // The height is lowered only when it can contain the strip, so the header height
-                // does not go below zero.
-                if (this.ColumnHeadersHeight >= this.RowTemplate.Height)
+                // does not go below the grid's minimum of 4.
+                if (this.ColumnHeadersHeight - (this.RowTemplate.Height + 2) >= 4)
                     this.ColumnHeadersHeight -=
                         this.RowTemplate.Height + 2;
                                
                 this.ColumnHeadersHeightSizeMode = this.oldHeadersHeightSizeMode;
+                // No filter cell keeps the focus, so the arrow keys move between cells again.
+                this.focusFilter = -1;
             }
 
         }
@@ -717,7 +719,11 @@ namespace SelveLia.Components
                     case Keys.Left | Keys.Shift:
                         if (this.filterBox.Visible)
                             if (this.filterBox.SelectionLength <= 0)
-                                this.filterBox.SelectionLength += 1;
+                            {
+                                // With no selection the character left of the caret is selected.
+                                if (this.filterBox.SelectionStart > 0)
+                                    this.filterBox.Select(this.filterBox.SelectionStart - 1, 1);
+                            }
                             else
                                 this.filterBox.SelectionLength -= 1;
                         break;
@@ -987,8 +993,8 @@ namespace SelveLia.Components
             else
             {
                 // When no column has a value, _filterString becomes null; the DataTable path gets
-                // null as its RowFilter and the host handler gets null, while the BindingSource
-                // path below sets it to "" first.
+                // null as its RowFilter and the host handler gets null, while a BindingSource over
+                // a DataTable sets it to "" first.
                 this._filterString = null;
                 switch (this.FilterSource)
                 {
@@ -997,7 +1003,7 @@ namespace SelveLia.Components
                             (this.DataSource as DataTable).DefaultView.RowFilter = this._filterString;
                         else
                             if (this.DataSource is BindingSource)
-                                if ((this.DataSource as BindingSource).DataSource != null)
+                                if ((this.DataSource as BindingSource).DataSource is DataTable)
                                 {
                                     if(this._filterString==null)
                                         this._filterString="";
@@ -1251,11 +1257,12 @@ namespace SelveLia.Components
         }
 
         /// <summary>
-        /// The finalizer calls Dispose on the control from the finalizer thread.
+        /// On the finalizer thread only unmanaged state may be released, so the handles and child
+        /// controls are left alone, as Component's own finalizer does.
         /// </summary>
         ~DataGrid()
         {
-            this.Dispose();
+            this.Dispose(false);
         }
     }
         

@@ -41,6 +41,7 @@ namespace SelveLia.Components
         {
             if (Disposed != null)
                 Disposed(this, new EventArgs());
+            base.Dispose();
         }
 
         //
@@ -69,7 +70,7 @@ namespace SelveLia.Components
                         {
                             string _ds;
                             string _tb;
-                            using (DataGridColumnDesignForm form = new DataGridColumnDesignForm((DataGridView)site.Container, host))
+                            using (DataGridColumnDesignForm form = new DataGridColumnDesignForm(this.DataGridView, host))
                             {
                                 if (wfs.ShowDialog(form) == DialogResult.OK)
                                 {

@@ -14,5 +14,17 @@ namespace SelveLia.Components
         /// </summary>
         [Browsable(true)]
         public string DataSource { get; set; }
+
+        /// <summary>
+        /// The base copies only the DataGridViewColumn members, so DataSource and DateFields are
+        /// copied here.
+        /// </summary>
+        public override object Clone()
+        {
+            DataGridColumn column = (DataGridColumn)base.Clone();
+            column.DataSource = this.DataSource;
+            column.DateFields = this.DateFields;
+            return column;
+        }
     }
 }

@@ -167,7 +167,7 @@ namespace SelveLia.Components
             foreach (FilterColumn column in columns)
             {
                 if (column == value as FilterColumn)
-                    return column.Index;
+                    return columns.IndexOf(column);
             }
             return -1;
         }
@@ -181,7 +181,7 @@ namespace SelveLia.Components
         {
             get
             {
-                return true;
+                return false;
             }
         }
 
@@ -233,15 +233,14 @@ namespace SelveLia.Components
                 }
                 return null;
             }
-            // The write goes to the position held in Index, not the position where the match was
-            // found.
+            // The write goes to the position where the match was found.
             set
             {
                 foreach (FilterColumn col in columns)
                 {
                     if (col.ColumnName == columnName)
                     {
-                        columns[col.Index] = value;
+                        columns[columns.IndexOf(col)] = value;
                         return;
                     }
                 }
@@ -260,7 +259,7 @@ namespace SelveLia.Components
 
         bool System.Collections.ICollection.IsSynchronized
         {
-            get { return true; }
+            get { return false; }
         }
 
         object System.Collections.ICollection.SyncRoot
@@ -268,7 +267,7 @@ namespace SelveLia.Components
             get { return ((System.Collections.ICollection)this.columns).SyncRoot; }
         }
 
-        public System.Collections.IEnumerator getEnumerator()
+        public new System.Collections.IEnumerator GetEnumerator()
         {
             return this.columns.GetEnumerator();
         }

@@ -84,7 +84,7 @@ namespace SelveLia.Data
 
         public void CopyTo(Array array, int index)
         {
-            this.List.CopyTo(array as DataSource[], index);
+            ((ICollection)this.List).CopyTo(array, index);
         }
         public new System.Collections.IEnumerator GetEnumerator()
         {
@@ -138,6 +138,50 @@ namespace SelveLia.Data
             set
             {
                 this.List[index] = value;
+            }
+        }
+
+        // The non-generic list members, which the collection editor uses, work on the same list;
+        // CollectionBase's own would use its inner list, which nothing else reads.
+        public new void Clear()
+        {
+            this.List.Clear();
+        }
+
+        int IList.Add(object value)
+        {
+            return this.Add((DataSource)value);
+        }
+
+        bool IList.Contains(object value)
+        {
+            return this.Contains(value as DataSource);
+        }
+
+        int IList.IndexOf(object value)
+        {
+            return this.IndexOf(value as DataSource);
+        }
+
+        void IList.Insert(int index, object value)
+        {
+            this.Insert(index, (DataSource)value);
+        }
+
+        void IList.Remove(object value)
+        {
+            this.Remove(value as DataSource);
+        }
+
+        object IList.this[int index]
+        {
+            get
+            {
+                return this[index];
+            }
+            set
+            {
+                this[index] = (DataSource)value;
             }
         }
 

@@ -36,9 +36,8 @@ namespace SelveLia.Data
                     }
                     // Keeps the edited collection for later use by the editor.
                     this.backupDataSource = instance as DataSourceCollection;
-                    // The list is not an Array, so this calls the object overload, which hands it
-                    // to the base editor.
-                    instances = this.GetObjectsFromInstance(source.DataSources);
+                    // As an array the sources take the Array overload, one item each.
+                    instances = this.GetObjectsFromInstance(source.DataSources.ToArray());
                     return instances;
                 }
                 if (!(instance is DataSource[]))

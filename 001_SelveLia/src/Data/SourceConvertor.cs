@@ -35,7 +35,6 @@ namespace SelveLia.Data
                     }
                     foreach (DataSource dataSource in list) {
                         listBox.Items.Add(dataSource.DataSourceName);
-                        MessageBox.Show(dataSource.DataSourceName);
                     }
                     // DropDownControl blocks until the drop-down closes, so the selection is read
                     // afterwards.
