@@ -42,21 +42,23 @@ namespace Tests
             return log.Select(filter).Select(r => (string)r["message"]).ToArray();
         }
 
-        static DataTable Send()
+        /// <summary>Sends, waits for the run to end and gives the log and the last Completed message.</summary>
+        static DataTable Send(out string finished)
         {
             Messenger messenger = new Messenger();
             messenger.subject = "Salary slip";
             messenger.Body = "Dear [@EMPLOYEENAME],\r\n[@SALARY]";
-            ManualResetEvent done = new ManualResetEvent(false);
+            string last = null;
             messenger.UpdateSendStatus += (sender, log, sendStatus, total, current, message) =>
             {
-                if (sendStatus == SendStatus.Completed && message == LanguageUtil.getString("Sent"))
+                if (sendStatus == SendStatus.Completed)
                 {
-                    done.Set();
+                    last = message;
                 }
             };
             messenger.Run();
-            Assert.True(done.WaitOne(30000));
+            Assert.True(ProgramFolder.Field<Thread>(messenger, "runningThread").Join(30000));
+            finished = last;
             return messenger.log.Logs.Tables[0];
         }
 
@@ -64,8 +66,10 @@ namespace Tests
         public void EachEmployeeGetsOneMailWithTheirSalary()
         {
             ProgramFolder.SaveEmployees("E1,Anna,anna@example.com", "E2,Bruno,bruno@example.com");
-            DataTable log = Send();
+            string finished;
+            DataTable log = Send(out finished);
 
+            Assert.Equal(LanguageUtil.getString("Sent"), finished);
             Assert.Equal(new[] { "anna@example.com", "bruno@example.com" }, smtp.Mails.Select(m => m.Key));
             Assert.Contains("Dear Anna,<br/>", smtp.Mails[0].Value);
             Assert.Contains("<td>5000</td>", smtp.Mails[0].Value);
@@ -81,8 +85,10 @@ namespace Tests
         public void AnEmployeeThatCannotBeMailedStopsTheSend(string employees, string error)
         {
             ProgramFolder.SaveEmployees(employees.Split(';'));
-            DataTable log = Send();
+            string finished;
+            DataTable log = Send(out finished);
 
+            Assert.Equal(LanguageUtil.getString("CheckFailed"), finished);
             Assert.Empty(smtp.Mails);
             Assert.Equal(new[] { string.Format(LanguageUtil.getString(error), "E2") }, Messages(log, "Status='Error'"));
         }
@@ -92,8 +98,10 @@ namespace Tests
         {
             File.Delete(Path.Combine("Data", "Salary.xlsx"));
             ProgramFolder.SaveEmployees("E1,Anna,anna@example.com");
-            DataTable log = Send();
+            string finished;
+            DataTable log = Send(out finished);
 
+            Assert.Equal(LanguageUtil.getString("CheckFailed"), finished);
             Assert.Empty(smtp.Mails);
             Assert.Equal(new[] { string.Format(LanguageUtil.getString("SalaryNoExist"), Application.StartupPath) },
                 Messages(log, "Status='Error'"));

@@ -39,7 +39,7 @@ namespace SalaryMessenger
         /// </summary>
         public bool SendMail()
         {
-            SmtpClient smtpClient;
+            SmtpClient smtpClient = null;
             MailMessage email = new MailMessage();
 
 
@@ -99,6 +99,7 @@ namespace SalaryMessenger
                 
 
                 email = null;
+                smtpClient.Dispose();
                 smtpClient = null;
                 
                 return true;
@@ -106,7 +107,10 @@ namespace SalaryMessenger
             }
             catch (Exception ex)
             {
-                
+                // Disposing the message releases its attachments' file streams.
+                email.Dispose();
+                if (smtpClient != null)
+                    smtpClient.Dispose();
                 email = null;
                 smtpClient = null;
                 // Callers receive a plain Exception carrying only the original message.

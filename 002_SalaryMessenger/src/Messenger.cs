@@ -55,6 +55,8 @@ namespace SalaryMessenger
             {
                 UpdateSendStatus(this, log, SendStatus.Checking, 0, 0, LanguageUtil.getString("Ready"));
             }
+            // The run ends with "Sent" only when the mails went out.
+            string finished = LanguageUtil.getString("CheckFailed");
             try
             {
                 if (!check())
@@ -74,6 +76,7 @@ namespace SalaryMessenger
                 }
                 SendMessage();
                 log.Save();
+                finished = LanguageUtil.getString("Sent");
             }
             catch (Exception ex)
             {
@@ -82,12 +85,13 @@ namespace SalaryMessenger
                 {
                     UpdateSendStatus(this, log, SendStatus.Completed, 0, 0, LanguageUtil.getString("ProcessFail"));
                 }
+                finished = LanguageUtil.getString("ProcessFail");
             }
             finally
             {
                 if (UpdateSendStatus != null)
                 {
-                    UpdateSendStatus(this, log, SendStatus.Completed, 0, 0, LanguageUtil.getString("Sent"));
+                    UpdateSendStatus(this, log, SendStatus.Completed, 0, 0, finished);
                 }
             }
         }
@@ -217,6 +221,7 @@ namespace SalaryMessenger
                 head += string.Format("<th width=\"{0}px\">{1}</th>", TextRenderer.MeasureText(dc.ColumnName, f).Width, dc.ColumnName);
                 content += string.Format("<td>{0}</td>", dr[dc.ColumnName]);
             }
+            f.Dispose();
             head = string.Format("<tr style=\"background-color:#FDAE05;font-size:10pt;\">{0}</tr>", head);
             content = string.Format("<tr style=\"font-size:8pt;\">{0}</tr>", content);
 
@@ -263,7 +268,7 @@ namespace SalaryMessenger
             //Check for database 
             try
             {
-                getConnection();
+                getConnection().Close();
             }
             catch (Exception ex)
             {

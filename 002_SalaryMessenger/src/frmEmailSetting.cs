@@ -246,13 +246,13 @@ namespace SalaryMessenger
 			{
 				int port = 0;
 				this.emailSetting.Host = this.txtHost.Text;
-				// Text such as "00" passes the "0" check but parses to 0, so it is stored as port
-				// 21.
+				// Text such as "00" passes the "0" check but parses to 0, so it is stored as the
+				// SMTP port 25.
 				int.TryParse(this.txtPort.Text, out port);
 				bool flag2 = port == 0;
 				if (flag2)
 				{
-					port = 21;
+					port = 25;
 				}
 				this.emailSetting.Port = port;
 				// Sender, login and host are stored as typed; trimming is applied only in the
