@@ -144,13 +144,14 @@ namespace Tests
                 SelveLia.Components.DataGrid grid = new SelveLia.Components.DataGrid();
                 form.Controls.Add(grid);
                 form.Show();
+                int open = Application.OpenForms.Count;
                 // What a right-click on the grid does (Mono's Show leaves SourceControl unset).
                 typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(menu, new object[] { grid });
                 menu.Show(grid, 5, 5);
                 Assert.Null(grid.CurrentCell);
                 menu.Items[0].PerformClick();
-                Assert.Single(Application.OpenForms);
+                Assert.Equal(open, Application.OpenForms.Count);
             }
         }
 
@@ -166,6 +167,8 @@ namespace Tests
                 column.initComponent(site);
                 Assert.IsType<DataGridColumnDesignForm>(site.Dialog);
                 Assert.Equal("", column.DateFields);
+                // Mono's surface leaves its root form open.
+                ((Form)host.RootComponent).Dispose();
             }
         }
 

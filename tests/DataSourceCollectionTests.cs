@@ -113,7 +113,7 @@ namespace Tests
 
             EditorService editor = new EditorService { Container = new Container(), Instance = collection.JoinKeys[0] };
             editor.Container.Add(collection);
-            int messages = ProgramFolder.MessageBoxes(null, () =>
+            int messages = ProgramFolder.MessageBoxes(() =>
                 Assert.Equal("pay", new SourceConvertor().EditValue(editor, editor, "emp")));
             Assert.Equal(0, messages);
         }

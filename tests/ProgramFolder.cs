@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SalaryMessenger;
@@ -49,11 +51,12 @@ namespace Tests
 
         /// <summary>
         /// Runs the action and closes each message box that it opens, as a user would; returns how
-        /// many there were. Forms other than the owner count as message boxes.
+        /// many there were. Forms that were open before are left alone.
         /// </summary>
-        public static int MessageBoxes(Form owner, Action action)
+        public static int MessageBoxes(Action action)
         {
             int messages = 0;
+            List<Form> before = new List<Form>(Application.OpenForms.Cast<Form>());
             using (Timer closer = new Timer())
             {
                 closer.Interval = 200;
@@ -61,7 +64,7 @@ namespace Tests
                 {
                     foreach (Form open in Application.OpenForms)
                     {
-                        if (open != owner)
+                        if (!before.Contains(open))
                         {
                             messages++;
                             open.Close();

@@ -87,7 +87,7 @@ namespace Tests
                 form.Show();
                 FillEmailSetting(form, "25a");
                 // The refusal is a message box, closed as a user would.
-                Assert.Equal(1, ProgramFolder.MessageBoxes(form, () => ProgramFolder.Field<Button>(form, "btnOK").PerformClick()));
+                Assert.Equal(1, ProgramFolder.MessageBoxes(() => ProgramFolder.Field<Button>(form, "btnOK").PerformClick()));
                 Assert.True(form.Visible);
             }
             Assert.False(File.Exists("email.data"));
