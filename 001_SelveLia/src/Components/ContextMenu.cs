@@ -22,21 +22,18 @@ namespace SelveLia.Components
 
         void viewDetails_Click(object sender, EventArgs e)
         {
-            if (this.SourceControl == null)
-                return;
-            // Only sources of type DataGrid with a current cell are handled; any other control,
-            // or an empty grid, makes the item do nothing.
-            if (this.SourceControl is DataGrid && ((DataGrid)this.SourceControl).CurrentCell != null)
+            // Only sources of type DataGrid with a current cell are handled; no source, any other
+            // control, or an empty grid makes the item do nothing.
+            DataGrid grid = this.SourceControl as DataGrid;
+            if (grid != null && grid.CurrentCell != null)
             {
-                object value;
-                DataGrid grid = this.SourceControl as DataGrid;
-                value = grid.CurrentCell.Value;
+                object value = grid.CurrentCell.Value;
                 if (grid.Columns[grid.CurrentCell.ColumnIndex] is DataGridViewComboBoxColumn)
                 {
                     DataGridViewComboBoxColumn column = grid.Columns[grid.CurrentCell.ColumnIndex] as DataGridViewComboBoxColumn;
                     // A string in the column's Tag is the form type name handed to FormHelper,
                     // together with the current cell value as the filter.
-                    if (column.Tag != null && column.Tag is string)
+                    if (column.Tag is string)
                     {
                         FormHelper.ReffenceForm(column.Tag as string, value);
                     }

@@ -233,11 +233,11 @@ namespace SelveLia.Components
         /// </summary>
         void filterBox_Invalidated(object sender, InvalidateEventArgs e)
         {
-            if ((this.filterBox.Tag == null) || !(this.filterBox.Tag is int))
+            if (!(this.filterBox.Tag is int))
                 return;
             int col = (int)this.filterBox.Tag;
             if(col < this.Columns.Count)
-                Filter.setFileterValue((int)col, this.filterBox.Text);
+                Filter.setFileterValue(col, this.filterBox.Text);
         }
 
         void Filter_VisibleChanging(object sender, DataGridFilterVisibleChangingArgs e)
@@ -351,11 +351,6 @@ namespace SelveLia.Components
                                               e.CellBounds.Width,e.CellBounds.Height-this.RowTemplate.Height);
                     
 
-
-                    Rectangle fRec = new Rectangle(e.CellBounds.Left,
-                        e.CellBounds.Height - 1 - this.RowTemplate.Height,
-                        e.CellBounds.Left + e.CellBounds.Width,
-                        e.CellBounds.Height - 1 - this.RowTemplate.Height);
 
                     e.Graphics.DrawLine(new Pen(System.Drawing.SystemColors.ControlLight),
                         e.CellBounds.Left,
@@ -583,13 +578,13 @@ namespace SelveLia.Components
                 {
                     e.Graphics.DrawString((e.RowIndex + 1).ToString(), font,
                         new SolidBrush(this.RowHeadersDefaultCellStyle.SelectionForeColor),
-                        (float)(e.RowBounds.Location.X + 15), (float)(e.RowBounds.Location.Y + 5));
+                        e.RowBounds.Location.X + 15, e.RowBounds.Location.Y + 5);
                 }
                 else
                 {
                     e.Graphics.DrawString((e.RowIndex + 1).ToString(), font,
                         new SolidBrush(this.RowHeadersDefaultCellStyle.ForeColor),
-                        (float)(e.RowBounds.Location.X + 15), (float)(e.RowBounds.Location.Y + 5));
+                        e.RowBounds.Location.X + 15, e.RowBounds.Location.Y + 5);
                 }
             }
             base.OnRowPostPaint(e); 
@@ -634,7 +629,7 @@ namespace SelveLia.Components
                         // The hidden box no longer stands for a column, so a later invalidation
                         // cannot write its old text over the value that the menu sets.
                         this.filterBox.Tag = null;
-                        this.filterMenu.Tag = (int)e.ColumnIndex;
+                        this.filterMenu.Tag = e.ColumnIndex;
                         this.filterMenu.Show(this, fRec.X + e.X - shift, e.Y);
                         return;
                     }
@@ -651,7 +646,7 @@ namespace SelveLia.Components
 
                             filterBox.Text = this.Filter.Value(e.ColumnIndex) == null ? "" : this.Filter.Value(e.ColumnIndex).ToString() ;
                             filterBox.Font = this.Font;
-                            filterBox.Tag = (int)e.ColumnIndex;
+                            filterBox.Tag = e.ColumnIndex;
                             filterBox.Show();
                             filterBox.BringToFront();
                             filterBox.SelectionStart = filterBox.Text.Length;
@@ -947,9 +942,7 @@ namespace SelveLia.Components
                 if (fFilterString.Substring(0, 4).ToLower() == "and ")
                     fFilterString = fFilterString.Substring(4);
                 this._filterString = fFilterString;
-                // The FilterSource branch runs only when a DataSource is set, because the "is
-                // DataTable" test only matches when the first test already does.
-                if (this.DataSource != null || this.DataSource is DataTable)
+                if (this.DataSource != null)
                         switch (this.FilterSource)
                         {
                             case FilterSource.ResultSet:

@@ -68,16 +68,12 @@ namespace SelveLia.Components
                         IDesignerHost host = (IDesignerHost)site.GetService(typeof(IDesignerHost));
                         if (host != null)
                         {
-                            string _ds;
-                            string _tb;
                             using (DataGridColumnDesignForm form = new DataGridColumnDesignForm(this.DataGridView, host))
                             {
                                 if (wfs.ShowDialog(form) == DialogResult.OK)
                                 {
-                                    _ds = form.DataSource.Name;
-                                    _tb = form.getTableInfo();
                                     // Stored as "source,table,fields", separated by commas.
-                                    DateFields = _ds + "," + _tb + "," + form.getFieldInfo();
+                                    DateFields = form.DataSource.Name + "," + form.getTableInfo() + "," + form.getFieldInfo();
                                 }
                             }
                         }

@@ -16,30 +16,24 @@ namespace SelveLia.Components
 
         internal static void ResetBorderColor(Message m, Control control, int Nwidth, Color objcolor)
         {
-            Pen pen;
-            if ((pen = new Pen(objcolor, (float)Nwidth)) != null)
+            Pen pen = new Pen(objcolor, Nwidth);
+            // GetWindowDC covers the whole window, including the non-client frame where the
+            // border lies.
+            IntPtr windowDC = GetWindowDC(m.HWnd);
+            if (windowDC.ToInt32() == 0)
             {
-                // GetWindowDC covers the whole window, including the non-client frame where the
-                // border lies.
-                IntPtr windowDC = GetWindowDC(m.HWnd);
-                if (windowDC.ToInt32() == 0)
-                {
-                    return;
-                }
-                if (pen != null)
-                {
-                    Graphics graphics = Graphics.FromHdc(windowDC);
-                    graphics.SmoothingMode = SmoothingMode.AntiAlias;
-                    // Subtracting the pen width keeps the right and bottom edges visible. For
-                    // example, width 100 with a 1-pixel pen draws the right edge at x 99.
-                    graphics.DrawRectangle(pen, 0, 0, control.Width - Nwidth, control.Height - Nwidth);
-                    graphics.Dispose();
-                    pen.Dispose();
-                }
-                // A DC from GetWindowDC must be released, after the Graphics built on it is
-                // disposed.
-                Win32Helper.ReleaseDC(m.HWnd, windowDC);
+                return;
             }
+            Graphics graphics = Graphics.FromHdc(windowDC);
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            // Subtracting the pen width keeps the right and bottom edges visible. For
+            // example, width 100 with a 1-pixel pen draws the right edge at x 99.
+            graphics.DrawRectangle(pen, 0, 0, control.Width - Nwidth, control.Height - Nwidth);
+            graphics.Dispose();
+            pen.Dispose();
+            // A DC from GetWindowDC must be released, after the Graphics built on it is
+            // disposed.
+            Win32Helper.ReleaseDC(m.HWnd, windowDC);
         }
 
         public static int WM_PAINT = 0x000F;

@@ -88,7 +88,7 @@ namespace SelveLia.Data
         }
         public new System.Collections.IEnumerator GetEnumerator()
         {
-            return this.List.GetEnumerator() as IEnumerator;
+            return this.List.GetEnumerator();
         }
 
         public int Add(DataSource value)
@@ -133,7 +133,7 @@ namespace SelveLia.Data
         {
             get
             {
-                return this.List[index] as DataSource;
+                return this.List[index];
             }
             set
             {

@@ -23,22 +23,15 @@ namespace SelveLia.Data
 
         protected override IList GetObjectsFromInstance(object instance)
         {
-            IList instances;
-            Traceing trace = new Traceing(base.Context, "DataSourceConvertor GetObjectsFromInstance");
-            try
+            using (new Traceing(base.Context, "DataSourceConvertor GetObjectsFromInstance"))
             {
-                if (instance is DataSourceCollection)
+                DataSourceCollection source = instance as DataSourceCollection;
+                if (source != null)
                 {
-                    DataSourceCollection source = instance as DataSourceCollection;
-                    if (source == null)
-                    {
-                        return null;
-                    }
                     // Keeps the edited collection for later use by the editor.
-                    this.backupDataSource = instance as DataSourceCollection;
+                    this.backupDataSource = source;
                     // As an array the sources take the Array overload, one item each.
-                    instances = this.GetObjectsFromInstance(source.DataSources.ToArray());
-                    return instances;
+                    return this.GetObjectsFromInstance(source.DataSources.ToArray());
                 }
                 if (!(instance is DataSource[]))
                 {
@@ -49,17 +42,9 @@ namespace SelveLia.Data
                 IList list = new DataSource[((DataSource[])instance).Length];
                 for (int i = 0; i < list.Count; i++)
                 {
-                    list[i] = (((DataSource[])instance)[i]);
+                    list[i] = ((DataSource[])instance)[i];
                 }
-                instances = list;
-                return instances;
-            }
-            finally
-            {
-                if (trace != null)
-                {
-                    trace.Dispose();
-                }
+                return list;
             }
         }
 
@@ -68,19 +53,11 @@ namespace SelveLia.Data
         /// </summary>
         private IList GetObjectsFromInstance(Array array)
         {
-            Traceing trace = new Traceing(base.Context, "GetObjectsFromInstance array");
-            try
+            using (new Traceing(base.Context, "GetObjectsFromInstance array"))
             {
                 Array array2 = Array.CreateInstance(typeof(DataSource), array.Length);
                 Array.Copy(array, array2, array2.Length);
                 return array2;
-            }
-            finally
-            {
-                if (trace != null)
-                {
-                    trace.Dispose();
-                }
             }
         }
 

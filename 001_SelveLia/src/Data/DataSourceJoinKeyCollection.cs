@@ -61,7 +61,7 @@ namespace SelveLia.Data
 
         public new System.Collections.IEnumerator GetEnumerator()
         {
-            return this.List.GetEnumerator() as IEnumerator;
+            return this.List.GetEnumerator();
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace SelveLia.Data
         {
             get
             {
-                return this.List[index] as DataSourceJoinKey;
+                return this.List[index];
             }
             set
             {
