@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using SelveLia.Data;
 namespace SalaryMessenger
 {
-	public class RegisterForm : global::System.Windows.Forms.Form
+	public class RegisterForm : Form
 	{
 		private IContainer components;
 		private Panel panelControl1;
@@ -20,8 +20,7 @@ namespace SalaryMessenger
 		private LicenseBase license;
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
@@ -29,7 +28,7 @@ namespace SalaryMessenger
 		}
 		private void InitializeComponent()
 		{
-			ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(SalaryMessenger.RegisterForm));
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(RegisterForm));
 			this.panelControl1 = new System.Windows.Forms.Panel();
 			this.sbnRegister = new System.Windows.Forms.Button();
 			this.sbnCancel = new System.Windows.Forms.Button();
@@ -41,50 +40,50 @@ namespace SalaryMessenger
 			this.label1 = new System.Windows.Forms.Label();
 			this.panelControl1.SuspendLayout();
 			this.panelControl2.SuspendLayout();
-			base.SuspendLayout();
-			componentResourceManager.ApplyResources(this.panelControl1, "panelControl1");
+			this.SuspendLayout();
+			resources.ApplyResources(this.panelControl1, "panelControl1");
 			this.panelControl1.Controls.Add(this.sbnRegister);
 			this.panelControl1.Controls.Add(this.sbnCancel);
 			this.panelControl1.Controls.Add(this.lcMsg);
 			this.panelControl1.Name = "panelControl1";
-			componentResourceManager.ApplyResources(this.sbnRegister, "sbnRegister");
+			resources.ApplyResources(this.sbnRegister, "sbnRegister");
 			this.sbnRegister.Name = "sbnRegister";
-			this.sbnRegister.Click += new global::System.EventHandler(this.ssbnRegister_Click);
-			componentResourceManager.ApplyResources(this.sbnCancel, "sbnCancel");
+			this.sbnRegister.Click += new System.EventHandler(this.ssbnRegister_Click);
+			resources.ApplyResources(this.sbnCancel, "sbnCancel");
 			this.sbnCancel.Name = "sbnCancel";
-			this.sbnCancel.Click += new global::System.EventHandler(this.sbnCancel_Click);
-			componentResourceManager.ApplyResources(this.lcMsg, "lcMsg");
-			this.lcMsg.ForeColor = global::System.Drawing.Color.FromArgb(192, 0, 0);
+			this.sbnCancel.Click += new System.EventHandler(this.sbnCancel_Click);
+			resources.ApplyResources(this.lcMsg, "lcMsg");
+			this.lcMsg.ForeColor = System.Drawing.Color.FromArgb(192, 0, 0);
 			this.lcMsg.Name = "lcMsg";
-			componentResourceManager.ApplyResources(this.mmeKey, "mmeKey");
+			resources.ApplyResources(this.mmeKey, "mmeKey");
 			this.mmeKey.Name = "mmeKey";
-			componentResourceManager.ApplyResources(this.txtMachineNum, "txtMachineNum");
+			resources.ApplyResources(this.txtMachineNum, "txtMachineNum");
 			this.txtMachineNum.Name = "txtMachineNum";
 			this.txtMachineNum.ReadOnly = true;
-			componentResourceManager.ApplyResources(this.labelControl1, "labelControl1");
+			resources.ApplyResources(this.labelControl1, "labelControl1");
 			this.labelControl1.Name = "labelControl1";
-			componentResourceManager.ApplyResources(this.panelControl2, "panelControl2");
+			resources.ApplyResources(this.panelControl2, "panelControl2");
 			this.panelControl2.Controls.Add(this.txtMachineNum);
 			this.panelControl2.Controls.Add(this.labelControl1);
 			this.panelControl2.Name = "panelControl2";
-			componentResourceManager.ApplyResources(this.label1, "label1");
+			resources.ApplyResources(this.label1, "label1");
 			this.label1.Name = "label1";
-			componentResourceManager.ApplyResources(this, "$this");
-			base.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
-			base.Controls.Add(this.label1);
-			base.Controls.Add(this.panelControl2);
-			base.Controls.Add(this.mmeKey);
-			base.Controls.Add(this.panelControl1);
-			base.FormBorderStyle = global::System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-			base.KeyPreview = true;
-			base.Name = "RegisterForm";
-			base.Load += new global::System.EventHandler(this.RegisterForm_Load);
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.panelControl2);
+			this.Controls.Add(this.mmeKey);
+			this.Controls.Add(this.panelControl1);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+			this.KeyPreview = true;
+			this.Name = "RegisterForm";
+			this.Load += new System.EventHandler(this.RegisterForm_Load);
 			this.panelControl1.ResumeLayout(false);
 			this.panelControl1.PerformLayout();
 			this.panelControl2.ResumeLayout(false);
 			this.panelControl2.PerformLayout();
-			base.ResumeLayout(false);
-			base.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 		public RegisterForm()
 		{
