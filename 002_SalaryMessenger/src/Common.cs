@@ -14,7 +14,7 @@ namespace SalaryMessenger
             return System.Text.RegularExpressions.Regex.IsMatch(strEmail, @"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
         }
 
-        public static bool IsEmail1(string strEmail)
+        public static bool IsEmailList(string strEmail)
         {
             bool b = false;
             if (string.IsNullOrEmpty(strEmail))

@@ -314,7 +314,7 @@ namespace SalaryMessenger
                     log.addLog(LanguageUtil.getString("Data"), "Error", string.Format(LanguageUtil.getString("EmployeeEmailNoSpecified"), dr[EmployeeId].ToString()));
                     continue;
                 }
-                if (!Common.IsEmail1(dremployee["Email"].ToString()))
+                if (!Common.IsEmailList(dremployee["Email"].ToString()))
                 {
                     log.addLog(LanguageUtil.getString("Data"), "Error", string.Format(LanguageUtil.getString("InvalidEmailOfEmployee"), dr[EmployeeId].ToString()));
                     continue;
@@ -376,22 +376,22 @@ namespace SalaryMessenger
         private OleDbConnection getConnection()
         {
             OleDbConnection cn = new OleDbConnection();
-            string Path = System.IO.Path.Combine("Data", "Salary.xls");
-            if (!File.Exists(Path))
+            string path = Path.Combine("Data", "Salary.xls");
+            if (!File.Exists(path))
             {
-                Path = System.IO.Path.Combine("Data", "Salary.xlsx");
+                path = Path.Combine("Data", "Salary.xlsx");
             }
-            if (!File.Exists(Path))
+            if (!File.Exists(path))
             {
                 throw new Exception(LanguageUtil.getString("NoSalaryData")) ;
             }
-            if (Path.Trim().ToLower().EndsWith(".xls"))
+            if (path.Trim().ToLower().EndsWith(".xls"))
             {
-                cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path + ";Extended Properties='Excel 8.0;HDR=YES;IMEX=1'";
+                cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + path + ";Extended Properties='Excel 8.0;HDR=YES;IMEX=1'";
             }
-            else if (Path.Trim().ToLower().EndsWith(".xlsx"))
+            else if (path.Trim().ToLower().EndsWith(".xlsx"))
             {
-                cn.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + Path + ";Extended Properties=\"Excel 12.0;HDR=YES;IMEX=1;\"";
+                cn.ConnectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + path + ";Extended Properties=\"Excel 12.0;HDR=YES;IMEX=1;\"";
             }
             else
             {

@@ -26,23 +26,23 @@ namespace SalaryMessenger
         /// </summary>
         internal Option Read()
         {
-            SalaryMessenger.Option option = new SalaryMessenger.Option();
+            Option option = new Option();
 
             if (File.Exists(fileName))
             {
-                XmlSerializer serialization = new XmlSerializer(typeof(SalaryMessenger.Option));
+                XmlSerializer serialization = new XmlSerializer(typeof(Option));
                 Stream serFile = new FileStream(this.fileName, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
                 try
                 {
                     if (serFile.Length > 0)
                     {
-                        option = (SalaryMessenger.Option)serialization.Deserialize(serFile);
+                        option = (Option)serialization.Deserialize(serFile);
                     }
                 }
                 catch (InvalidOperationException)
                 {
                     // Malformed XML yields defaults; I/O errors still propagate.
-                    option = new SalaryMessenger.Option();
+                    option = new Option();
                 }
                 finally
                 {
@@ -54,7 +54,7 @@ namespace SalaryMessenger
 
         internal bool Save()
         {
-            XmlSerializer serialization = new XmlSerializer(typeof(SalaryMessenger.Option));
+            XmlSerializer serialization = new XmlSerializer(typeof(Option));
             // Create truncates an existing file, and a failure to open throws instead of returning
             // false.
             Stream serFile = new FileStream(this.fileName, FileMode.Create, FileAccess.Write, FileShare.None);
