@@ -67,10 +67,6 @@ namespace SalaryMessenger
 
                 if (log.Logs != null && log.Logs.Tables[0].Select("Status='Error'").Length > 0)
                 {
-                    if (UpdateSendStatus != null)
-                    {
-                        UpdateSendStatus(this, log, SendStatus.Completed, 0, 0, LanguageUtil.getString("CheckFailed"));
-                    }
                     log.Save();
                     return;
                 }
@@ -81,10 +77,6 @@ namespace SalaryMessenger
             catch (Exception ex)
             {
                 log.addLog(LanguageUtil.getString("SendEmail"), "Info", ex.Message);
-                if (UpdateSendStatus != null)
-                {
-                    UpdateSendStatus(this, log, SendStatus.Completed, 0, 0, LanguageUtil.getString("ProcessFail"));
-                }
                 finished = LanguageUtil.getString("ProcessFail");
             }
             finally
